@@ -123,7 +123,7 @@ public class JuegoController : MonoBehaviour
 
     void reproduce_sonido(AudioSource soni)
     {
-        if ((Globale.sonido))
+        if (Globale.sonido)
         {
             // Restarting a playing clip gives each light change its own beep. With sound off
             // nothing plays at all.
