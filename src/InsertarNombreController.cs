@@ -162,18 +162,18 @@ public class InsertarNombreController : MonoBehaviour
         }
         else if (pos == 2)
         {
-            char car2 = letra2[0];
-            int val2 = car2;
-            if (val2 > 65)
+            char car = letra2[0];
+            int val = car;
+            if (val > 65)
             {
-                val2--;
+                val--;
             }
-            else if (val2 == 65)
+            else if (val == 65)
             {
-                val2 = 90;
+                val = 90;
             }
-            car2 = (char)val2;
-            letra2 = string.Empty + car2;
+            car = (char)val;
+            letra2 = string.Empty + car;
             txt_letra2.text = letra2;
         }
         else if (pos == 3)
