@@ -217,10 +217,10 @@ public class JuegoController : MonoBehaviour
 
     public void WaitSignal(float seconds)
     {
-        StartCoroutine(_wait2(seconds));
+        StartCoroutine(_waitSignal(seconds));
     }
 
-    IEnumerator _wait2(float time)
+    IEnumerator _waitSignal(float time)
     {
         yield return new WaitForSeconds(time);
         signale.sprite = sprite_vacio;
